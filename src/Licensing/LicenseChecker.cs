@@ -52,7 +52,7 @@ namespace Licensing
 
             maxFailures = delaytimeout;
 
-            r2rn3Yd3sN = false;
+            licenseValid = false;
 
             failureCount = 0;
 
@@ -124,13 +124,13 @@ namespace Licensing
             }
             else
             {
-                license = new BitAnswerLicense(Convert.ToInt32(UEY8WQbnZx()));
-                license.ProductId = Convert.ToInt32(UEY8WQbnZx());
+                license = new BitAnswerLicense(Convert.ToInt32(GetProductId()));
+                license.ProductId = Convert.ToInt32(GetProductId());
 
             }
             license.LicenseServer = sServer;
-            r2rn3Yd3sN = license.GetLicense();
-            if (r2rn3Yd3sN)
+            licenseValid = license.GetLicense();
+            if (licenseValid)
             {
                 SaveServer(sServer);
             }
@@ -140,13 +140,13 @@ namespace Licensing
                 // show an error box.
                 ActivateLicense();
             }
-            if (r2rn3Yd3sN)
+            if (licenseValid)
             {
-                UqZnpSE6Ig = "License 申请OK!";
+                statusMessage = "License 申请OK!";
             }
             else
             {
-                UqZnpSE6Ig = "License 申请Err. " + license.ErrorString;
+                statusMessage = "License 申请Err. " + license.ErrorString;
             }
             // The server is read again because ActivateLicense may have replaced it. It is saved
             // whether or not the licence was obtained.
@@ -156,15 +156,15 @@ namespace Licensing
 
             StartMonitoring();
 
-            return r2rn3Yd3sN;
+            return licenseValid;
         }
 
         public override bool VerifyLicense()
         {
             if (license == null)
             {
-                license = new BitAnswerLicense(Convert.ToInt32(UEY8WQbnZx()));
-                license.ProductId = Convert.ToInt32(UEY8WQbnZx());
+                license = new BitAnswerLicense(Convert.ToInt32(GetProductId()));
+                license.ProductId = Convert.ToInt32(GetProductId());
             }
 
             // Only consecutive failures count, because any success resets the counter. With 5
@@ -175,22 +175,22 @@ namespace Licensing
             }
             else
             {
-                r2rn3Yd3sN = true;
+                licenseValid = true;
                 failureCount = 0;
             }
                 
             if (failureCount >= maxFailures)
             {
-                r2rn3Yd3sN = false;
+                licenseValid = false;
 
                 // The counter is not reset here, so once the limit is reached every later failed
                 // check runs this again.
                 s2Y8q4cfyt();
 
-                UqZnpSE6Ig = "检查超过时间，自动关机。";
+                statusMessage = "检查超过时间，自动关机。";
 
             }
-            return r2rn3Yd3sN;
+            return licenseValid;
         }
 
         public override bool ActivateLicense()
@@ -203,16 +203,16 @@ namespace Licensing
                     license.LicenseServer = "HomeAuto";
                 }
 
-                r2rn3Yd3sN = license.GetLicense();
+                licenseValid = license.GetLicense();
 
-                if (!r2rn3Yd3sN)
+                if (!licenseValid)
                 {
-                    UqZnpSE6Ig = "注册失败: " + license.ErrorString;
+                    statusMessage = "注册失败: " + license.ErrorString;
 
-                    System.Windows.MessageBox.Show(UqZnpSE6Ig, "HYRegisterProUI", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
+                    System.Windows.MessageBox.Show(statusMessage, "HYRegisterProUI", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
                 }
             }
-            return r2rn3Yd3sN;
+            return licenseValid;
         }
 
         private string GetServerSetting()
