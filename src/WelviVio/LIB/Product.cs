@@ -239,10 +239,12 @@ namespace WelviVio.LIB
         /// </summary>
         public static void CopySpecAddInFile()
         {
+            List<string> all = GetSourceAddInFile(true);
+            List<string> spec = GetSourceAddInFile(false);
             foreach (string folder in GetPlatformAllAddInFolders())
             {
-                GetOrDelAddinFile(folder, GetSourceAddInFile(true), false);
-                GetOrDelAddinFile(folder, GetSourceAddInFile(false), true);
+                GetOrDelAddinFile(folder, all, false);
+                GetOrDelAddinFile(folder, spec, true);
             }
         }
 
