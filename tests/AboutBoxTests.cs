@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -103,6 +104,25 @@ namespace WelviVio.Tests
             Assert.True(okBox.IsDisposed);
             Assert.True(Product.BeStartingAtTheSameTime());
             Assert.All(platforms, platform => Assert.Equal(new[] { "Spec.addin" }, Directory.GetFiles(platform).Select(Path.GetFileName)));
+        }
+
+        [Fact]
+        public void RunAsAdminStartsTheGivenFile()
+        {
+            string script = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            string marker = script + ".ran";
+            File.WriteAllText(script, "#!/bin/sh\ntouch '" + marker + "'\n");
+            Process.Start("chmod", "+x " + script).WaitForExit();
+            using (AboutBox box = new AboutBox())
+            {
+                Assert.True(box.RunAsAdmin(script));
+            }
+            for (int wait = 0; wait < 100 && !File.Exists(marker); wait++)
+            {
+                Thread.Sleep(50);
+            }
+            Assert.True(File.Exists(marker));
+            Assert.True(File.Exists(script));
         }
     }
 }

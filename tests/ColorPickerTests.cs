@@ -81,7 +81,10 @@ namespace WelviVio.Tests
         [Fact]
         public void EditingControlKeepsItsKeysAndMarksTheCellDirtyOnLeave()
         {
-            LeavingControl control = new LeavingControl { Color = Color.Green };
+            LeavingControl control = new LeavingControl();
+            // The grid hands the cell's formatted value in when editing begins.
+            control.EditingControlFormattedValue = "Green";
+            Assert.Equal(Color.Green, control.Color);
             Assert.Equal("Green", control.GetEditingControlFormattedValue(DataGridViewDataErrorContexts.Commit));
             Assert.True(control.EditingControlWantsInputKey(Keys.Left, true));
             Assert.True(control.EditingControlWantsInputKey(Keys.PageDown | Keys.Shift, true));

@@ -27,7 +27,7 @@ namespace ColorPickerEditing
 
             set {
 
-                this.Color = System.Drawing.Color.Pink;
+                this.Color = (System.Drawing.Color)new System.Drawing.ColorConverter().ConvertFrom(value);
 
             }
 

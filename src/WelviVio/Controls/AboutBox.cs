@@ -242,10 +242,9 @@ namespace WelviVio.Controls
             {
               
                 // InitEnvironment must run first. It stores the current value in environmentpath,
-                // and ResetEnvironment writes that value back. Both calls change only this
-                // process's environment, before the helper starts.
+                // and ResetEnvironment writes that value back once the helper has started. Both
+                // calls change only this process's environment, which the helper inherits.
                 InitEnvironment();
-                ResetEnvironment();
                 try
                 {
                     ProcessStartInfo info = new ProcessStartInfo();
@@ -269,6 +268,7 @@ namespace WelviVio.Controls
                 {
                     ex.ToString();
                 }
+                ResetEnvironment();
              }
             else
             {
@@ -285,13 +285,12 @@ namespace WelviVio.Controls
         private static string environmentpath = string.Empty;
 
         /// <summary>
-        /// Saves the process-level variable with a suffix appended, then points it at the Dynamo
-        /// resources folder under Product.BinLocation.
+        /// Saves the process-level variable, then points it at the Dynamo resources folder under
+        /// Product.BinLocation.
         /// </summary>
         public static void InitEnvironment()
         {
             environmentpath = System.Environment.GetEnvironmentVariable(IniHelper.encrypt.DecryptEx("JDkUCTQfISgIHjUZJTIjJg=="), EnvironmentVariableTarget.Process);
-            environmentpath += IniHelper.encrypt.DecryptEx("fxUnFlU=");
 
 
             string dynamoPath = Product.BinLocation + IniHelper.encrypt.DecryptEx("fxUnFlU=") + @"Resources\Dynamo";
@@ -306,12 +305,12 @@ namespace WelviVio.Controls
             ProcessStartInfo info = new ProcessStartInfo();
             info.UseShellExecute = true;
             info.WorkingDirectory = Environment.CurrentDirectory;
-            info.FileName = Application.ExecutablePath;
+            info.FileName = strFilename;
             info.Verb = "runas";
             Process myProcess = null;
             try
             {
-                File.Delete(strFilename);
+                myProcess = Process.Start(info);
             }
             catch
             {
