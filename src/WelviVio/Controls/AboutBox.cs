@@ -236,7 +236,7 @@ namespace WelviVio.Controls
         /// with a temporary environment. Otherwise the dialog just closes. Because buttonOK has
         /// DialogResult.Cancel, a modal dialog closes in both cases.
         /// </summary>
-        private void btnChangePlatform_Click(object sender, EventArgs e)
+        private void buttonOK_Click(object sender, EventArgs e)
         {
             if (!cb_StartingAtTheSameTime.Checked)
             {
@@ -365,7 +365,7 @@ namespace WelviVio.Controls
         /// Both preferences are written before any add-in copying starts, so the copy logic reads
         /// the choices just made.
         /// </summary>
-        private void ConfigurationSpeed_FormClosing(object sender, FormClosingEventArgs e)
+        private void AboutBox_FormClosing(object sender, FormClosingEventArgs e)
         { 
             bool beJust = cb_JustStarting.Checked;
             bool beStart = cb_StartingAtTheSameTime.Checked;
@@ -413,7 +413,7 @@ namespace WelviVio.Controls
             
         }
 
-        private void buttonClosed_Click(object sender, EventArgs e)
+        private void btnChangeThePlatform_Click(object sender, EventArgs e)
         {
 
         }
@@ -574,7 +574,7 @@ namespace WelviVio.Controls
             this.buttonOK.TabIndex = 0;
             this.buttonOK.Text = "OK";
             this.buttonOK.UseVisualStyleBackColor = true;
-            this.buttonOK.Click += new EventHandler(this.btnChangePlatform_Click);
+            this.buttonOK.Click += new EventHandler(this.buttonOK_Click);
             // 
             // pictureBox1
             // 
@@ -629,7 +629,7 @@ namespace WelviVio.Controls
             this.btnChangeThePlatform.TextAlign = ContentAlignment.MiddleLeft;
             this.btnChangeThePlatform.UseVisualStyleBackColor = true;
             this.btnChangeThePlatform.Visible = false;
-            this.btnChangeThePlatform.Click += new EventHandler(this.buttonClosed_Click);
+            this.btnChangeThePlatform.Click += new EventHandler(this.btnChangeThePlatform_Click);
             // 
             // buttonC
             // 
@@ -671,7 +671,7 @@ namespace WelviVio.Controls
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
             this.Text = "About";
-            this.FormClosing += new FormClosingEventHandler(this.ConfigurationSpeed_FormClosing);
+            this.FormClosing += new FormClosingEventHandler(this.AboutBox_FormClosing);
             this.Load += new EventHandler(this.AboutBox_Load);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
             this.ResumeLayout(false);
