@@ -76,7 +76,7 @@ namespace WelviVio.Controls
 
             // Hides both checkboxes first. Only the product branches below turn them back on, so
             // tunnel and PC products keep them hidden.
-            ShowUsepackageHelper(false);
+            ShowLoadingChoices(false);
 
             if (Product.IsArchitecture())
             {  
@@ -84,7 +84,7 @@ namespace WelviVio.Controls
                 cb_JustStarting.Checked = Product.BeJustStarting();
                 cb_StartingAtTheSameTime.Text = @"   立即后台检测并加载,还能体验最新快班和研发中英文版本.(推荐).";
                 cb_JustStarting.Text = @"   后台检测并加载,快班和研发中英文版本,将耗费等待开机50%时间.";
-                ShowUsepackageHelper (true);
+                ShowLoadingChoices(true);
             }
             else if (Product.IsTunnel() || Product.IsPC())
             {
@@ -95,7 +95,7 @@ namespace WelviVio.Controls
                 cb_JustStarting.Checked = Product.BeJustStarting();
                 cb_StartingAtTheSameTime.Text = @"   立即后台检测并加载,Revit2016及以下支持,即将升级到1.16.";
                 cb_JustStarting.Text = @"   立即后台检测并加载,Revit2018及以上支持,即将升级到1.18.";
-                ShowUsepackageHelper(true);
+                ShowLoadingChoices(true);
             }
             else if (Product.IsEDD())
             {
@@ -103,7 +103,7 @@ namespace WelviVio.Controls
                 cb_JustStarting.Checked = Product.BeJustStarting();
                 cb_StartingAtTheSameTime.Text = @"   立即后台检测并加载,Revit2016及以下支持,即将升级到1.16.";
                 cb_JustStarting.Text = @"   立即后台检测并加载,Revit2018及以上支持,即将升级到1.18.";
-                ShowUsepackageHelper(true);
+                ShowLoadingChoices(true);
             }
             else if (Product.IsMEI())
             {
@@ -111,7 +111,7 @@ namespace WelviVio.Controls
                 cb_JustStarting.Checked = Product.BeJustStarting();
                 cb_StartingAtTheSameTime.Text = @"   立即后台检测并加载,Revit2016及以下支持,即将升级到1.16.";
                 cb_JustStarting.Text = @"   立即后台检测并加载,Revit2018及以上支持,即将升级到1.18.";
-                ShowUsepackageHelper(true);
+                ShowLoadingChoices(true);
             }
             else if (Product.IsMEIPRO())
             {
@@ -119,7 +119,7 @@ namespace WelviVio.Controls
                 cb_JustStarting.Checked = Product.BeJustStarting();
                 cb_StartingAtTheSameTime.Text = @"   立即后台检测并加载,Revit2016及以下支持,即将升级到1.16.";
                 cb_JustStarting.Text = @"   立即后台检测并加载,Revit2018及以上支持,即将升级到1.18.";
-                ShowUsepackageHelper(true);
+                ShowLoadingChoices(true);
                 // This product also hides the edition label and combo box.
                 label1.Visible = false;
                 textBoxLeyBand.Visible = false;
@@ -130,7 +130,7 @@ namespace WelviVio.Controls
                 cb_JustStarting.Checked = Product.BeJustStarting();
                 cb_StartingAtTheSameTime.Text = @"   立即后台检测并加载,Revit2016及以下支持,即将升级到1.16.";
                 cb_JustStarting.Text = @"   立即后台检测并加载,Revit2018及以上支持,即将升级到1.18.";
-                ShowUsepackageHelper(true);
+                ShowLoadingChoices(true);
             }
 
 
@@ -191,10 +191,10 @@ namespace WelviVio.Controls
             SetSizeNoRtf();
         }
 
-        private void ShowUsepackageHelper(bool e)
+        private void ShowLoadingChoices(bool visible)
         {
-            cb_StartingAtTheSameTime.Visible = e;
-            cb_JustStarting.Visible = e;
+            cb_StartingAtTheSameTime.Visible = visible;
+            cb_JustStarting.Visible = visible;
         }
 
         private void SetSizeNoRtf()
@@ -335,16 +335,16 @@ namespace WelviVio.Controls
         /// <summary>
         /// Reads from the user config file. GetDefConfig below reads from the default config file.
         /// </summary>
-        private static string GetConfig(string filename, string field, string defValue = "")
+        private static string GetConfig(string section, string field, string defValue = "")
         {
             string tempPath = Product.ConfigFile;
-            return IniHelper.GetSetting(filename, field, tempPath, defValue);
+            return IniHelper.GetSetting(section, field, tempPath, defValue);
         }
 
-        private static string GetDefConfig(string filename, string field, string defValue = "")
+        private static string GetDefConfig(string section, string field, string defValue = "")
         {
             string tempPath = Product.DefaultConfigFile;
-            return IniHelper.GetSetting(filename, field, tempPath, defValue);
+            return IniHelper.GetSetting(section, field, tempPath, defValue);
         }
 
         /// <summary>
