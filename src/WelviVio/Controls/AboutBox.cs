@@ -70,9 +70,7 @@ namespace WelviVio.Controls
 
         private void AboutBox_Load(object sender, EventArgs e)
         {
-            string ProductName = Product.GetSoftWareName();
-            string DisplayVersion = Product.GetSoftWareBuildVer();
-            textBoxVersion.Text = ProductName + "\r\n版本 " + DisplayVersion;
+            textBoxVersion.Text = Product.GetSoftWareName() + "\r\n版本 " + Product.GetSoftWareBuildVer();
 
             // Hides both checkboxes first. Only the product branches below turn them back on, so
             // tunnel and PC products keep them hidden.
@@ -250,8 +248,7 @@ namespace WelviVio.Controls
                     ProcessStartInfo info = new ProcessStartInfo();
                     info.UseShellExecute = true;
                     info.WorkingDirectory = Environment.CurrentDirectory;
-                    string fileaddress = Product.InstallLocation;
-                    info.FileName = fileaddress + @"\HTqVIFlpNSdzaxMcofKD.exe";
+                    info.FileName = Product.InstallLocation + @"\HTqVIFlpNSdzaxMcofKD.exe";
 
                     info.Arguments = IniHelper.encrypt.DecryptEx("PAUhISwECgtWYC8ED0gnWlBO");
                     try
@@ -264,9 +261,8 @@ namespace WelviVio.Controls
                     {
                     }
                 }
-                catch (Exception ex)
+                catch
                 {
-                    ex.ToString();
                 }
                 ResetEnvironment();
              }
@@ -337,14 +333,12 @@ namespace WelviVio.Controls
         /// </summary>
         private static string GetConfig(string section, string field, string defValue = "")
         {
-            string tempPath = Product.ConfigFile;
-            return IniHelper.GetSetting(section, field, tempPath, defValue);
+            return IniHelper.GetSetting(section, field, Product.ConfigFile, defValue);
         }
 
         private static string GetDefConfig(string section, string field, string defValue = "")
         {
-            string tempPath = Product.DefaultConfigFile;
-            return IniHelper.GetSetting(section, field, tempPath, defValue);
+            return IniHelper.GetSetting(section, field, Product.DefaultConfigFile, defValue);
         }
 
         /// <summary>
@@ -354,9 +348,8 @@ namespace WelviVio.Controls
         private string IniP() 
         {
             string path = Path.Combine(Product.DataLocation, IniHelper.encrypt.DecryptEx("6YWJ572u6YCf5bqm6K+05piO5paH57G7"));
-            string str = "";
             StreamReader sr = new StreamReader(path,Encoding.Default);
-            str = sr.ReadToEnd();
+            string str = sr.ReadToEnd();
             sr.Close();
             return str;
         }
@@ -436,9 +429,8 @@ namespace WelviVio.Controls
                     HYMessageBox.Information(WelviVio.Public.Encrypt.Program.GetUpdateLastError());
                 }
             }
-            catch (Exception exce)
+            catch
             {
-                string error = exce.Message;
                 // The bare throw rethrows the original exception with its stack trace intact.
                 throw;
             }

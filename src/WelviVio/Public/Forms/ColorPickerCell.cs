@@ -19,14 +19,13 @@ namespace WelviVio.Public.Forms
             base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
             // The cast relies on EditType below naming this control type, so the grid's editing
             // control is always this class here.
-            ColorPickerEditing.ColorPickerEditingControl sColorPicker = DataGridView.EditingControl as ColorPickerEditing.ColorPickerEditingControl;
-            _sColorPicker = sColorPicker;
+            _sColorPicker = DataGridView.EditingControl as ColorPickerEditing.ColorPickerEditingControl;
 
             // Only a value whose type is exactly Color is copied into the picker. Null or any
             // other type leaves the picker's current colour as it is.
             if (this.Value != null && this.Value.GetType() == typeof(System.Drawing.Color))
             {
-                sColorPicker.Color = (System.Drawing.Color)this.Value;
+                _sColorPicker.Color = (System.Drawing.Color)this.Value;
             }
         }
 
@@ -81,8 +80,7 @@ namespace WelviVio.Public.Forms
                 graphics.DrawRectangle(Pens.Black, colorBoxRect);
                 if (value is System.Drawing.Color)
                 {
-                    System.Drawing.Color curColor = (System.Drawing.Color)value;
-                    graphics.DrawString(curColor.Name.ToString(), cellStyle.Font, Brushes.Black, textBoxRect);
+                    graphics.DrawString(((System.Drawing.Color)value).Name, cellStyle.Font, Brushes.Black, textBoxRect);
                 }
                 // A new brush is made on every paint, so it is disposed here.
                 cellBackground.Dispose();
